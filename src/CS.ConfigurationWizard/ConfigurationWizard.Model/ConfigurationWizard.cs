@@ -7,7 +7,6 @@ using System.Linq;
 using System.Reflection;
 using ceBasicTypes;
 using ceConfigurationWizard.Model.Properties;
-using ceConnections.Master;
 using ceData.Context;
 using ceData.Engine;
 using Devart.Data.Linq;

@@ -7,9 +7,7 @@ using ceDataSource.Model;
 using System.Runtime.InteropServices;
 using ceData.Engine;
 using Devart.Data.Universal;
-using ceBasicTypes.Structs;
 using ceData.Context;
-using DataAccess.Engine;
 using ceGroupModules.Model;
 using Devart.Data.Linq;
 namespace ceConfigurationWizard.Model

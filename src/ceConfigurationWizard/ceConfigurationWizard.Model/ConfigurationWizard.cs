@@ -4,14 +4,12 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Collections.Generic;
 
-using Devart.Data;
 using Devart.Data.Linq;
 using Devart.Data.Universal;
 
 using ceData.Context;
 
 using ceBasicTypes;
-using ceBasicTypes.Helpers;
 
 using ceConfigurationWizard.Model.Properties;
 

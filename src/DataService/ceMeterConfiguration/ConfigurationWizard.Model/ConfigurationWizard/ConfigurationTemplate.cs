@@ -163,7 +163,7 @@ namespace ceConfigurationWizard.Model
             var result = 0;
 
             WriteLogData(ref logData, "Добавление тарифного расписания...", false);
-            var grp = grpMeters.AsEnumerable().Where(w => w.Field<double>("LOC") == meter.LOC).ToList();
+            var grp = grpMeters.AsEnumerable().Where(w => w.Field<string>("SERNUM") == meter.SerialNumber).ToList();
             foreach (var row in grp)
             {
                 var grpBalans = Convert.ToInt32(row.Field<double>("IDG"));

@@ -114,13 +114,13 @@ namespace ceConfigurationWizard.Model
 				TreeIcons.ceCircleStop_16, TreeIcons.ceCircleStop_32, null));
 		}
 
-		private void WriteToLogDataSource(string logMess, string logData, Exception e, BaseState baseState)
+		private void WriteToLogDataSource(string logMess, string logData, Exception e = null, BaseState baseState = BaseState.Ok)
 		{
 			DataSource.WriteToLog(logMess, _objectName,
 				logData + CreateLogString(logData, e), baseState, _connectionUserName);
 		}
 
-		private void WriteToLog(string logMess, string logData, Exception e, BaseState baseState)
+		private void WriteToLog(string logMess, string logData = "", Exception e = null, BaseState baseState = BaseState.Ok)
 		{
 			_shellObject.WriteToLog(logMess, _objectName,
 				logData + CreateLogString(logData, e), baseState, _connectionUserName);
@@ -133,7 +133,7 @@ namespace ceConfigurationWizard.Model
 			return firstData + resData;
 		}
 
-		private void WriteLogData(ref string logDataAll, string logData, bool isAddNewLine)
+		private void WriteLogData(ref string logDataAll, string logData, bool isAddNewLine = false)
 		{
 			logDataAll += logData + ((isAddNewLine) ? Environment.NewLine : string.Empty);
 		}
@@ -399,13 +399,13 @@ namespace ceConfigurationWizard.Model
 		private EPhysTypes GetEPhysType(int ar, int direction)
 		{
 			if (ar == 0 && direction == 1)
-				return EPhysTypes.ActiveImport;
+				return EPhysTypes.EP_ACTIVE_PLUS;
 			if (ar == 0 && direction == -1)
-				return EPhysTypes.ActiveExport;
+				return EPhysTypes.EP_ACTIVE_MINUS;
 			if (ar == 1 && direction == 1)
-				return EPhysTypes.ReactiveImport;
+				return EPhysTypes.EP_REACTIVE_PLUS;
 			if (ar == 1 && direction == -1)
-				return EPhysTypes.ReactiveExport;
+				return EPhysTypes.EP_REACTIVE_MINUS;
 			return EPhysTypes.NoParameters;
 		}
 
