@@ -266,10 +266,7 @@ namespace ceConfigurationWizard.Model
 						      && (int) n["DEVID"] == (int) o["DEVID"]
 						      && (int) n["JOINID"] == (int) o["JOINID"]
 						      && (int) n["CHANID"] == (int) o["CHANID"]
-						      && (string) n["CH_SERNUM"] == (string) o["CH_SERNUM"]
-						      && (int?) n["DVTYPE"] != null
-						      && (int?) o["DVTYPE"] != null
-						      && (int) n["DVTYPE"] != (int) o["DVTYPE"]
+						      && !Equals(n["CH_SERNUM"], o["CH_SERNUM"])
 						select n;
 					foreach (DataRow row in inDifferMeterType)
 					{
