@@ -9,17 +9,19 @@ using ceData.Context;
 using ceDataSource.Model;
 using ceHost;
 using Npgsql;
+using Xunit;
 
 namespace Tests
 {
     /// <summary>Представление, которое отвечает на диалоги модуля и запоминает, что ему показали</summary>
     public class TestView : IConfigurationWizardView
     {
-        public SConnectionParametrs Parametrs = Databases.AiisParametrs("wizard");
+        public SConnectionParametrs Parametrs;
         public bool? SettingsEnabled;
         public readonly List<int> Progress = new List<int>();
         public DataSet Analysis;
         public Func<DataSet, DataSet> EditAnalysis = ds => null;
+        public Action<int> OnProgress = progress => { };
 
         public int YesNoCancelDlg(string text, string caption) => (int)DialogResult.Yes;
         public void ShowMessage(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) { }
@@ -28,7 +30,7 @@ namespace Tests
         public void SetConnectionParametrs(SConnectionParametrs parametrs) => Parametrs = parametrs;
         public void SetConnectionString(string connectionString) { }
         public DataSet ShowAnalysisResult(DataSet dataSet) { Analysis = dataSet; return EditAnalysis(dataSet); }
-        public void ProgressStateUpdate(int iProgressState) { lock (Progress) Progress.Add(iProgressState); }
+        public void ProgressStateUpdate(int iProgressState) { lock (Progress) Progress.Add(iProgressState); OnProgress(iProgressState); }
         public void SetSettingsEnable(bool isEnable) => SettingsEnabled = isEnable;
     }
 
@@ -96,11 +98,21 @@ namespace Tests
             if (connect)
                 DataSource.Connect(Databases.Ce);
             Module = new ConfigurationWizard(View, Shell) { DataSource = DataSource };
+            Module.OnActivateView();
+            View.Parametrs = Databases.AiisParametrs("wizard");
         }
 
         public void Click(ConfigurationWizard.EMenuItems item) =>
             Module.PanelMenuItemClick(Module.PanelMenuItems[(int)item]);
 
         public bool Logged(string text) => Shell.Log.Any(l => l.Contains(text));
+
+        /// <summary>Ждёт строку журнала (передача идёт в фоновом потоке)</summary>
+        public void WaitFor(string text)
+        {
+            for (var i = 0; i < 600 && !Logged(text); i++)
+                System.Threading.Thread.Sleep(100);
+            Assert.True(Logged(text), "в журнале нет: " + text);
+        }
     }
 }

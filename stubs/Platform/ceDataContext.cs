@@ -198,6 +198,7 @@ namespace ceData.Context
                     b.Entity(entity).ToTable(property.Name).HasKey(entity.GetProperties()[0].Name);
                 }
 
+            b.Entity<Meter>().HasOne(m => m.RefDeviceType).WithMany().HasForeignKey(m => m.DeviceTypeId);
             b.Entity<Connections>().Property(p => p.Parameter).HasConversion(v => v.ToArray(), v => new Binary(v));
             b.Entity<Concentrators_Meters>().HasKey(k => new { k.ConcentratorId, k.MeterId });
             b.Entity<Connections_Concentrators>().HasKey(k => new { k.ConnectionId, k.ConcentratorId });

@@ -633,7 +633,7 @@ namespace ceConfigurationWizard.Model
         /// <returns>Список библиотек</returns>
         private static string[] GetCommChannelLibraries()
         {
-            var dir = new DirectoryInfo(GetCallingAssemblyLocation() + "..\\Communication\\COMM\\");
+            var dir = new DirectoryInfo(Path.Combine(GetCallingAssemblyLocation(), "..", "Communication", "COMM"));
 
             return dir.GetFiles("*.dll").Select(fi => fi.Name).ToArray();
         }
@@ -644,7 +644,7 @@ namespace ceConfigurationWizard.Model
         /// <returns> Путь сборки</returns>
         private static string GetCallingAssemblyLocation()
         {
-            return Path.GetDirectoryName(Assembly.GetCallingAssembly().Location) + "\\";
+            return Path.GetDirectoryName(Assembly.GetCallingAssembly().Location) + Path.DirectorySeparatorChar;
         }
         #endregion
     }

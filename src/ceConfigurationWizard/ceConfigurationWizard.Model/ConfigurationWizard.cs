@@ -443,6 +443,7 @@ namespace ceConfigurationWizard.Model
                 }
                 else
                 {
+                    objComObject = comObjInDb;
                     WriteLogData(ref logData, Resources.ExistInDb, true);
                 }
             }

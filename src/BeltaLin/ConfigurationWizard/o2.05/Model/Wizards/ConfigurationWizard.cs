@@ -83,7 +83,7 @@ namespace ceConfigurationWizard.Model
                 var chanLibrary2 = row["CHAN2_COMNAME"].ToString();
                 var chanSettings2 = row["CHAN2_SET"] as Byte[];
 
-                WriteLogData( ref logData,String.Format(Resources.ChannelOne, chanName2), false);
+                WriteLogData( ref logData,String.Format(Resources.ChannelTwo, chanName2), false);
                 if (CheckChannelsLibrary(ref logData,channelsLibraries, chanLibrary2))
                 {
                     var connection = InsertConnectionInDb(ref logData,context, chanName2, chanLibrary2, chanSettings2,
