@@ -91,11 +91,16 @@ namespace Tests
             Databases.ResetAiis();
             Databases.ResetCe();
             var hosted = new Hosted();
-            hosted.View.OnProgress = progress => hosted.Click(ConfigurationWizard.EMenuItems.StopImport);
+            hosted.View.OnProgress = progress =>
+            {
+                hosted.Click(ConfigurationWizard.EMenuItems.CheckImportDataEnd);
+                hosted.Click(ConfigurationWizard.EMenuItems.StopImport);
+            };
 
             hosted.Click(ConfigurationWizard.EMenuItems.StartImport);
 
             hosted.WaitFor(Resources.InterruptedByUser);
+            Assert.True(hosted.Logged(Resources.TaskIsWork));
             Assert.Equal(1, Count(@"select count(*) from ""Meters"""));
         }
     }
