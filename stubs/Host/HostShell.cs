@@ -29,14 +29,4 @@ namespace ceHost
         public void SetWaitFormDescription(string description) => WaitChanged?.Invoke(description);
         public void CloseWaitForm() => WaitChanged?.Invoke(null);
     }
-
-    /// <summary>Заглушка сервера лицензий: сервер здесь недоступен, поэтому лицензия всегда отклоняется</summary>
-    public static class LicenceServer
-    {
-        public static bool Check(int licenceId, out string answer)
-        {
-            answer = "Лицензия " + licenceId + " не подтверждена: сервер лицензий недоступен";
-            return false;
-        }
-    }
 }

@@ -29,12 +29,6 @@ namespace ceDataSource.Model
             _dataContext.Database.OpenConnection();
         }
 
-        public void Disconnect()
-        {
-            _dataContext?.Dispose();
-            _dataContext = null;
-        }
-
         public ConnectionState GetConnectionState() =>
             _dataContext == null ? ConnectionState.Closed : ConnectionState.Open;
 

@@ -67,14 +67,12 @@ namespace ceBasicTypes
     {
         public MenuItemExt(string caption, string hint, Bitmap image16, Bitmap image32, object tag)
         {
-            Caption = caption; Hint = hint; Image16 = image16; Image32 = image32; Tag = tag;
+            Caption = caption; Hint = hint; Image16 = image16;
             Enabled = true; Visible = true;
         }
         public string Caption { get; }
         public string Hint { get; }
         public Bitmap Image16 { get; }
-        public Bitmap Image32 { get; }
-        public object Tag { get; }
         public bool BeginGroup { get; set; }
         public bool Enabled { get; set; }
         public bool Visible { get; set; }
