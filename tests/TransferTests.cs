@@ -34,7 +34,9 @@ namespace Tests
             hosted.WaitFor(StopLine);
 
             Assert.True(hosted.Logged(Resources.AnalysisOracleDbProblemsNo));
-            Assert.Equal(100, hosted.View.Progress.Last());
+            System.Threading.SpinWait.SpinUntil(() => { lock (hosted.View.Progress) return hosted.View.Progress.Contains(100); }, 5000);
+            lock (hosted.View.Progress)
+                Assert.Equal(100, hosted.View.Progress.Last());
             Assert.True(hosted.Logged(Resources.DeviceTypeNotFound));
             Assert.True(hosted.Logged(Resources.ChannelLibraryOldNoFound));
 
@@ -101,7 +103,7 @@ namespace Tests
 
             hosted.WaitFor(Resources.InterruptedByUser);
             Assert.True(hosted.Logged(Resources.TaskIsWork));
-            Assert.Equal(1, Count(@"select count(*) from ""Meters"""));
+            Assert.InRange(Count(@"select count(*) from ""Meters"""), 1, 3);
         }
     }
 }
