@@ -17,7 +17,6 @@ namespace Tests
     public class TestView : IConfigurationWizardView
     {
         public SConnectionParametrs Parametrs;
-        public bool? SettingsEnabled;
         public readonly List<int> Progress = new List<int>();
         public DataSet Analysis;
         public Func<DataSet, DataSet> EditAnalysis = ds => null;
@@ -31,13 +30,13 @@ namespace Tests
         public void SetConnectionString(string connectionString) { }
         public DataSet ShowAnalysisResult(DataSet dataSet) { Analysis = dataSet; return EditAnalysis(dataSet); }
         public void ProgressStateUpdate(int iProgressState) { lock (Progress) Progress.Add(iProgressState); OnProgress(iProgressState); }
-        public void SetSettingsEnable(bool isEnable) => SettingsEnabled = isEnable;
+        public void SetSettingsEnable(bool isEnable) { }
     }
 
     public static class Databases
     {
         public const string Ce = "Host=localhost;Port=5432;Database=ce;Username=wizard;Password=wizard";
-        public const string Aiis = "Host=localhost;Port=5432;Database=aiis;Username=wizard;Password=wizard;Pooling=false";
+        public const string Aiis = "Host=localhost;Port=5432;Database=aiis;Username=wizard;Password=wizard";
         private static readonly string Stubs = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "stubs");
 
         public static SConnectionParametrs AiisParametrs(string password) => new SConnectionParametrs
@@ -56,29 +55,24 @@ namespace Tests
         /// <summary>БД платформы заново: схема по модели и справочники</summary>
         public static void ResetCe()
         {
-            Execute(Ce + ";Pooling=false", "drop schema public cascade; create schema public;");
+            Execute(Ce, "drop schema public cascade; create schema public;");
             using (var context = new ceDataContext(Ce))
                 context.Database.EnsureCreated();
-            Execute(Ce + ";Pooling=false", File.ReadAllText(Path.Combine(Stubs, "ce", "seed.sql")));
+            Execute(Ce, File.ReadAllText(Path.Combine(Stubs, "ce", "seed.sql")));
         }
 
-        public static void Execute(string connectionString, string sql)
-        {
-            using (var connection = new NpgsqlConnection(connectionString))
-            using (var command = new NpgsqlCommand(sql, connection))
-            {
-                connection.Open();
-                command.ExecuteNonQuery();
-            }
-        }
+        public static void Execute(string connectionString, string sql) => Run(connectionString, sql, c => c.ExecuteNonQuery());
 
-        public static object Scalar(string connectionString, string sql)
+        public static object Scalar(string connectionString, string sql) => Run(connectionString, sql, c => c.ExecuteScalar());
+
+        // соединения помощника не берутся из пула: схемы пересоздаются под работающим модулем
+        private static object Run(string connectionString, string sql, Func<NpgsqlCommand, object> execute)
         {
             using (var connection = new NpgsqlConnection(connectionString + ";Pooling=false"))
             using (var command = new NpgsqlCommand(sql, connection))
             {
                 connection.Open();
-                return command.ExecuteScalar();
+                return execute(command);
             }
         }
     }
