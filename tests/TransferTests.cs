@@ -53,6 +53,8 @@ namespace Tests
             Assert.Equal(4, Count(@"select count(*) from ""Concentrators_Meters"""));
             Assert.Equal("GSM Дом 2:1,RS232 Дом 2:0,Модем ПС 1:0,Модем ПС 1:0", Databases.Scalar(Databases.Ce,
                 @"select string_agg(c.""Name"" || ':' || cc.""Priority"", ',' order by c.""Name"") from ""Connections_Concentrators"" cc join ""Connections"" c on c.""ConnectionId"" = cc.""ConnectionId"""));
+            // счётчики одного объекта - в одной группе, хотя у 1001 две связи с ней
+            Assert.Equal(1, Count(@"select count(*) from ""BalanceGroups"""));
             Assert.Equal("1001:False,2001:True", Databases.Scalar(Databases.Ce,
                 @"select string_agg(m.""SerialNumber"" || ':' || case when bm.""IsOut"" then 'True' else 'False' end, ',' order by m.""SerialNumber"")
                   from ""BalanceGroups_Meters"" bm join ""Meters"" m on m.""MeterId"" = bm.""MeterId"""));
@@ -80,6 +82,8 @@ namespace Tests
                                  "MeterTariffSchedules", "Values", "ValueProfiles" };
             var before = tables.Select(t => Count($@"select count(*) from ""{t}""")).ToArray();
 
+            // расписание уже есть в БД: повторная передача снова связывает с ним счётчики
+            Databases.Execute(Databases.Ce, @"delete from ""MeterTariffSchedules""");
             var second = Transfer(isReplace: true, resetCe: false);
             second.WaitFor(StopLine);
 

@@ -16,6 +16,8 @@ namespace Devart.Data.Linq
 
         public void InsertOnSubmit(T entity) => _set.Add(entity);
         public void InsertAllOnSubmit(IEnumerable<T> entities) => _set.AddRange(entities);
+        // ещё не записанная сущность просто снимается с записи
+        public void DeleteOnSubmit(T entity) => _set.Remove(entity);
 
         public Type ElementType => typeof(T);
         public Expression Expression => ((IQueryable<T>)_set).Expression;

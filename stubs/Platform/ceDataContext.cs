@@ -199,6 +199,7 @@ namespace ceData.Context
                 }
 
             b.Entity<Meter>().HasOne(m => m.RefDeviceType).WithMany().HasForeignKey(m => m.DeviceTypeId);
+            b.Entity<TariffsTimeOfUse>().HasOne<RefTariff>().WithMany().HasForeignKey(t => t.TariffId);
             b.Entity<Connections>().Property(p => p.Parameter).HasConversion(v => v.ToArray(), v => new Binary(v));
             b.Entity<Concentrators_Meters>().HasKey(k => new { k.ConcentratorId, k.MeterId });
             b.Entity<Connections_Concentrators>().HasKey(k => new { k.ConnectionId, k.ConcentratorId });

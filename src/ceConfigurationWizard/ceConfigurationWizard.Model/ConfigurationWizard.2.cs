@@ -57,6 +57,7 @@ namespace ceConfigurationWizard.Model
                         }
                         else
                         {
+                            _tariffScheduleContainer.Add(idg, tariffsSchedule.TariffsScheduleId);
                             continue;
                         }
                     }
@@ -74,7 +75,7 @@ namespace ceConfigurationWizard.Model
                     foreach(var season in listSeasons)
                     {
                         // Поиск или создание сезона
-                        string tariffsSeasonName = "Сезон " + idg + season.ids + "_" + season.dateStart.ToString("dd.MM.yyyy", System.Globalization.CultureInfo.CurrentUICulture);
+                        string tariffsSeasonName = "Сезон " + idg + "_" + season.ids + "_" + season.dateStart.ToString("dd.MM.yyyy", System.Globalization.CultureInfo.CurrentUICulture);
                         TariffsSeason tariffsSeason;
                         try
                         {
@@ -101,7 +102,7 @@ namespace ceConfigurationWizard.Model
                         // Получаем информацию об одном тарифном графике
                         List<DataRow> listTariffScedule = dtSeasonZone.AsEnumerable().Where(w => Convert.ToInt32(w.Field<double>("IDG")) == idg && Convert.ToInt32(w.Field<double>("IDS")) == season.ids).ToList();
                         // Поиск или создание графика
-                        string tariffsDaysGraphicName = "График " + idg + season.ids + 4;
+                        string tariffsDaysGraphicName = "График " + idg + "_" + season.ids + "_" + 4;
                         TariffsDaysGraphic tariffsDaysGraphic;
                         try
                         {
@@ -111,7 +112,7 @@ namespace ceConfigurationWizard.Model
                             {
                                 tariffsDaysGraphic = new TariffsDaysGraphic()
                                 {
-                                    Name = "График " + idg + season.ids + 4
+                                    Name = tariffsDaysGraphicName
                                 };
 
                                 context.TariffsDaysGraphics.InsertOnSubmit(tariffsDaysGraphic);
@@ -140,6 +141,7 @@ namespace ceConfigurationWizard.Model
                             }
                             catch(Exception ex)
                             {
+                                context.TariffsTimeOfUses.DeleteOnSubmit(_tariffsTimeOfUse);
                                 WriteLogData(ref logData, String.Format(Properties.Resources.ErrorInsert, "TariffsTimeOfUses", CreateMessageError(ex)) + ",");
                             }
                         }

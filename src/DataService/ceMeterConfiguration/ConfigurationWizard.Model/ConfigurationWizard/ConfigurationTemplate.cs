@@ -30,7 +30,7 @@ namespace ceConfigurationWizard.Model
                 //считаем количество групп
                 cmd.CommandText = "select count(s_all.idg) cnt " +
                 " from SUBS s_all join " +
-                "(select ob.dcid, ob.objid, ob.name group_balance " +
+                "(select distinct ob.dcid, ob.objid, ob.name group_balance " +
                     " from CONS t join subs s on s.idg = t.idg and s.idcm = t.idcm and s.idsub = t.idsub" +
                     " join DSROBJ ob on ob.dcid = t.dcid and" +
                     " ob.objid = t.objid" +
@@ -67,7 +67,7 @@ namespace ceConfigurationWizard.Model
                     if (tempCounter != 0)
                     {
                         var sign1 = Convert.ToInt32(balanceGroupReader.GetValue("sign"));
-                        namesGroup.Add(fullName, (sign1 == -1));
+                        namesGroup[fullName] = (sign1 == -1);
                     }
                 }
                 balanceGroupReader.Close();
