@@ -53,6 +53,19 @@ namespace Tests
         }
 
         [Fact]
+        public void VersionIsReadFromTheLatestRow()
+        {
+            Databases.ResetAiis(withProblems: true);
+            Databases.Execute(Databases.Aiis, "update d_version set rownum = 2; insert into d_version values (10, 1, 1)");
+            var hosted = new Hosted();
+
+            hosted.Click(ConfigurationWizard.EMenuItems.StartImport);
+
+            Assert.False(hosted.Logged(Resources.VersionNotSupport));
+            Assert.NotNull(hosted.View.Analysis);
+        }
+
+        [Fact]
         public void UnsupportedVersionStopsTheAnalysis()
         {
             Databases.ResetAiis(withProblems: true);

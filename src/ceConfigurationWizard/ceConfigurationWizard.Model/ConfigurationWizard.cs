@@ -48,13 +48,14 @@ namespace ceConfigurationWizard.Model
                 var step = 0;
                 var num = 0;
 
-                uniCommand.CommandText = "select v.step, v.num from d_version v where rownum <= 1 order by v.step desc ";
+                uniCommand.CommandText = "select v.step, v.num from d_version v order by v.step, v.num ";
                 
                 try
                 {
-                    uniCommand.CommandText = "select v.step, v.num from d_version v where rownum <= 1 order by v.step desc ";
+                    uniCommand.CommandText = "select v.step, v.num from d_version v order by v.step, v.num ";
                     reader = uniCommand.ExecuteReader();
 
+                    //строки по возрастанию версии: остаётся последняя, текущая версия
                     while (reader.Read())
                     {
                         step = Convert.ToInt32(reader.GetValue("step"));
