@@ -70,6 +70,8 @@ namespace Devart.Data.Universal
         public UniDataReader ExecuteReader() => new UniDataReader(Command.ExecuteReader());
 
         public int ExecuteNonQuery() => Command.ExecuteNonQuery();
+
+        public void Dispose() => Command.Dispose();
     }
 
     public class UniParameter

@@ -25,6 +25,8 @@ namespace ceConfigurationWizard.Model
 
             ceDataContext dc = null;
             string log = string.Empty;
+            var isImported = false;
+            var isError = false;
             try
             {
                 var settings = (SSettings)arg.Argument;
@@ -276,14 +278,20 @@ namespace ceConfigurationWizard.Model
                     #endregion
 
                 }
+                isImported = true;
             }
             catch (Exception ex)
             {
+                isError = true;
                 WriteToLogDataSource(string.Format(Resources.StopModule,_objectName, ex.Message), log, ex);
             }
             finally
             {
-                WriteToLogDataSource(string.Format(Resources.StopModule, _objectName, Resources.ImportOk), log);
+                if (isImported)
+                    WriteToLogDataSource(string.Format(Resources.StopModule, _objectName, Resources.ImportOk), log);
+                else if (!isError)
+                    WriteToLogDataSource(string.Format(Resources.StopModule, _objectName,
+                        arg.Cancel ? Resources.InterruptedByUser : string.Format(Resources.ImportError, string.Empty)), log, null, BaseState.Fail);
                 _view.ProgressStateUpdate(100);
                 _uniConnection.Close();
                 if (dc != null)

@@ -58,6 +58,7 @@ namespace ceConfigurationWizard.Model
         private bool InsertConnectionsInDb(ref String logData, ceDataContext context, DataRow row, String[] channelsLibraries,
             Concentrator concentrator, RefDeviceState refDeviceState, RefConnectStatus refConnectStatus, bool isReplace)
         {
+            var isInserted = true;
             try
             {
                 // вставка в базу каналов счетчика
@@ -74,8 +75,9 @@ namespace ceConfigurationWizard.Model
 
                     if (connection != null)
                     {
-                        InsertConnectionConcentratorInDb(ref logData, context, connection, concentrator, 0, isReplace);
+                        isInserted &= InsertConnectionConcentratorInDb(ref logData, context, connection, concentrator, 0, isReplace);
                     }
+                    else isInserted = false;
                 }
 
                 // канал 2
@@ -91,8 +93,9 @@ namespace ceConfigurationWizard.Model
 
                     if (connection != null)
                     {
-                        InsertConnectionConcentratorInDb(ref logData,context, connection, concentrator, 1, isReplace);
+                        isInserted &= InsertConnectionConcentratorInDb(ref logData,context, connection, concentrator, 1, isReplace);
                     }
+                    else isInserted = false;
                 }
             }
             catch (Exception ex)
@@ -101,7 +104,7 @@ namespace ceConfigurationWizard.Model
                 return false;
             }
 
-            return true;
+            return isInserted;
         }
 
         private Connections InsertConnectionInDb(ref String logData, ceDataContext context, String chanName, String chanLibrary,

@@ -229,6 +229,7 @@ namespace ceConfigurationWizard.Model
 			_shellObject.ShowWaitForm();
 			_shellObject.SetWaitFormCaption(Resources.FormWait);
 			_shellObject.SetWaitFormDescription(Resources.WriteToOracle);
+			UniCommand cmd = null;
 			try
 			{
 				var list = new List<SChannels>();
@@ -280,7 +281,7 @@ namespace ceConfigurationWizard.Model
 				if (list.Any())
 				{
 					_uniConnection.Open();
-					UniCommand cmd = _uniConnection.CreateCommand();
+					cmd = _uniConnection.CreateCommand();
 					cmd.CommandText =
 						@"Update channels set sernum = :SerNum where dcid = :DCID and objid = :OBJID and devid = :DEVID and joinid = :JOINID and chanid = :CHANID";
 					cmd.Prepare();
@@ -309,10 +310,12 @@ namespace ceConfigurationWizard.Model
 			}
 			catch (Exception e1)
 			{
-				WriteToLog(string.Format(Resources.WriteToOracleError, e1.Message), string.Empty, e1, BaseState.Ok);
+				WriteToLog(string.Format(Resources.WriteToOracleError, e1.Message), string.Empty, e1, BaseState.Error);
 			}
 			finally
 			{
+				if (cmd != null)
+					cmd.Dispose();
 				if (_uniConnection.State == ConnectionState.Open)
 					_uniConnection.Close();
 			}
