@@ -457,13 +457,13 @@ namespace ceConfigurationWizard.Model
         #region Working methods
         private void SetEnableDates(bool isEnable, bool isSetState)
         {
-            _panelMenuItems[4].Enabled = isEnable;
-            _panelMenuItems[3].Enabled = isEnable;
+            _panelMenuItems[(int)EMenuItems.DateEnd].Enabled = isEnable;
+            _panelMenuItems[(int)EMenuItems.DateStart].Enabled = isEnable;
 
             if (isSetState)
             {
-                InvokeOnChangePanelMenuItem(4);
-                InvokeOnChangePanelMenuItem(3);
+                InvokeOnChangePanelMenuItem((int)EMenuItems.DateEnd);
+                InvokeOnChangePanelMenuItem((int)EMenuItems.DateStart);
             }
         }
 
@@ -473,11 +473,11 @@ namespace ceConfigurationWizard.Model
         /// <param name="isProhibition"> Запрещено ли использование меню.</param>
         private void SetMenuItemsValues(bool isProhibition)
         {
-            ((MenuItemCheckExt)_panelMenuItems[0]).Checked = PropIsReplace;
-            ((MenuItemCheckExt)_panelMenuItems[1]).Checked = PropIsImportDataEnd;
-            ((MenuItemCheckExt)_panelMenuItems[2]).Checked = PropIsImportDataProfiles;
-            ((MenuItemDateEditExt)_panelMenuItems[3]).EditValue = PropDateStart;
-            ((MenuItemDateEditExt)_panelMenuItems[4]).EditValue = PropDateEnd;
+            ((MenuItemCheckExt)_panelMenuItems[(int)EMenuItems.CheckReplace]).Checked = PropIsReplace;
+            ((MenuItemCheckExt)_panelMenuItems[(int)EMenuItems.CheckImportDataEnd]).Checked = PropIsImportDataEnd;
+            ((MenuItemCheckExt)_panelMenuItems[(int)EMenuItems.CheckImportDataProfiles]).Checked = PropIsImportDataProfiles;
+            ((MenuItemDateEditExt)_panelMenuItems[(int)EMenuItems.DateStart]).EditValue = PropDateStart;
+            ((MenuItemDateEditExt)_panelMenuItems[(int)EMenuItems.DateEnd]).EditValue = PropDateEnd;
 
             SetEnableDates(!(PropIsImportDataEnd || PropIsImportDataProfiles) ? false : isProhibition, false);
         }
@@ -488,7 +488,7 @@ namespace ceConfigurationWizard.Model
         /// <param name="isEnable">Использовать.</param>
         private void SetEnableMenuItems(bool isEnable)
         {
-            _panelMenuItems[0].Visible = false;
+            _panelMenuItems[(int)EMenuItems.CheckReplace].Visible = false;
             foreach (var item in _panelMenuItems)
             {
                 item.Enabled = isEnable;
@@ -521,9 +521,9 @@ namespace ceConfigurationWizard.Model
         public override void PanelMenuItemClick(MenuItemExt menuItem)
         {
             base.PanelMenuItemClick(menuItem);
-            switch (_panelMenuItems.IndexOf(menuItem))
+            switch ((EMenuItems)_panelMenuItems.IndexOf(menuItem))
             {
-                case 1:
+                case EMenuItems.CheckImportDataEnd:
                     {
                         CheckThreadState();
 
@@ -532,7 +532,7 @@ namespace ceConfigurationWizard.Model
                         break;
                     }
 
-                case 2:
+                case EMenuItems.CheckImportDataProfiles:
                     {
                         CheckThreadState();
 
@@ -540,14 +540,14 @@ namespace ceConfigurationWizard.Model
                         SetEnableDates(PropIsImportDataEnd || PropIsImportDataProfiles, true);
                         break;
                     }
-                case 3:
+                case EMenuItems.DateStart:
                     {
                         CheckThreadState();
 
                         PropDateStart = Convert.ToDateTime(((MenuItemDateEditExt)menuItem).EditValue).Date;
                         break;
                     }
-                case 4:
+                case EMenuItems.DateEnd:
                     {
                         CheckThreadState();
 
@@ -555,19 +555,19 @@ namespace ceConfigurationWizard.Model
                         break;
                     }
 
-                case 5:
+                case EMenuItems.CheckConnect:
                     {
                         TestConnectionOracle(GetConnectionOracle());
                         break;
                     }
 
-                case 6:
+                case EMenuItems.StartImport:
                     {
                         StartTransferConfiguration();
                         break;
                     }
 
-                case 7:
+                case EMenuItems.StopImport:
                     {
                         StopTransferConfiguration();
                         break;
