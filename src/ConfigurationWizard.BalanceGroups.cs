@@ -24,9 +24,9 @@ namespace ceConfigurationWizard.Model
 
             try
             {
-                #region Получаем первую группу балансов, для отображения в имени второй。
+                #region Получаем первую группу балансов, для отображения в имени второй.
 
-                var tempCounter = 0;
+                var countGroups = 0;
                 //считаем количество групп
                 cmd.CommandText = "select count(s_all.idg) cnt " +
                 " from SUBS s_all join " +
@@ -42,7 +42,7 @@ namespace ceConfigurationWizard.Model
                 countReader = cmd.ExecuteReader();
                 while (countReader.Read())
                 {
-                    tempCounter = Convert.ToInt32(countReader.GetValue("cnt"));
+                    countGroups = Convert.ToInt32(countReader.GetValue("cnt"));
                 }
                 countReader.Close();
 
@@ -62,12 +62,12 @@ namespace ceConfigurationWizard.Model
                     var nameBalance = balanceGroupReader.GetValue("group_balance").ToString();
                     var idcm = balanceGroupReader.GetValue("idcm").ToString();
                     var idg = balanceGroupReader.GetValue("idg").ToString();
-                    var fullName = (tempCounter > 1) ? nameBalance + " (" + idg + "," + idcm + ")"
-                                : ((tempCounter == 1) ? nameBalance : string.Empty);
-                    if (tempCounter != 0)
+                    var fullName = (countGroups > 1) ? nameBalance + " (" + idg + "," + idcm + ")"
+                                : ((countGroups == 1) ? nameBalance : string.Empty);
+                    if (countGroups != 0)
                     {
-                        var sign1 = Convert.ToInt32(balanceGroupReader.GetValue("sign"));
-                        namesGroup[fullName] = (sign1 == -1);
+                        var sign = Convert.ToInt32(balanceGroupReader.GetValue("sign"));
+                        namesGroup[fullName] = (sign == -1);
                     }
                 }
                 balanceGroupReader.Close();
@@ -91,17 +91,17 @@ namespace ceConfigurationWizard.Model
                 {
                     #region Используем ORM
                     //ORM выбора столбца проходящего по условию.
-                    var balanceGroups = context.BalanceGroups.FirstOrDefault(w => w.Name == s.Key);
+                    var balanceGroup = context.BalanceGroups.FirstOrDefault(w => w.Name == s.Key);
 
                     #region Создаём балансовые группы не найденные в базе
 
-                    if (balanceGroups == null)
+                    if (balanceGroup == null)
                     {
-                        balanceGroups = new BalanceGroup
+                        balanceGroup = new BalanceGroup
                         {
                             Name = s.Key
                         };
-                        context.BalanceGroups.InsertOnSubmit(balanceGroups);
+                        context.BalanceGroups.InsertOnSubmit(balanceGroup);
                         context.SubmitChanges();
                         hasAdd = true;
                         WriteLogData(ref logData, string.Format(Resources.AddedBalanceGroup, s.Key), true);
@@ -111,7 +111,7 @@ namespace ceConfigurationWizard.Model
 
                     #region Работа с вставкой внешних ключей,за уже существующих счетчиков и групп баланса.
 
-                    var balanceInserts = context.BalanceGroups.Where(w => w.Name == s.Key)
+                    var balanceGroupMeters = context.BalanceGroups.Where(w => w.Name == s.Key)
                                 .SelectMany(
                                 b =>
                                 context.BalanceGroups_Meters.Where(w => w.BalanceGroupId == b.BalanceGroupId),
@@ -120,24 +120,24 @@ namespace ceConfigurationWizard.Model
                                 h => context.Meters.Where(w => w.MeterId == h.bm.MeterId && w.MeterId == meter.MeterId),
                                 (h, m) => h.bm);
 
-                    if (!balanceInserts.Any())
+                    if (!balanceGroupMeters.Any())
                     {
-                        var insertForeign = new BalanceGroups_Meters
+                        var balanceGroupMeter = new BalanceGroups_Meters
                         {
-                            BalanceGroupId = balanceGroups.BalanceGroupId,
+                            BalanceGroupId = balanceGroup.BalanceGroupId,
                             MeterId = meter.MeterId,
                             IsOut = s.Value
                         };
-                        context.BalanceGroups_Meters.InsertOnSubmit(insertForeign);
+                        context.BalanceGroups_Meters.InsertOnSubmit(balanceGroupMeter);
                         context.SubmitChanges();
                         WriteLogData(ref logData, string.Format(Resources.MeterAddToBalanceGroup, meter.SerialNumber, s.Key), true);
                     }
-                    else if (balanceInserts.Count() == 1 && isReplace)
+                    else if (balanceGroupMeters.Count() == 1 && isReplace)
                     {
-                        var insertForeign = balanceInserts.SingleOrDefault();
-                        if (insertForeign != null)
+                        var balanceGroupMeter = balanceGroupMeters.SingleOrDefault();
+                        if (balanceGroupMeter != null)
                         {
-                            insertForeign.IsOut = s.Value;
+                            balanceGroupMeter.IsOut = s.Value;
                             context.SubmitChanges();
                             WriteLogData(ref logData, string.Format(Resources.MeterUpdateInBalanceGroup, meter.SerialNumber, s.Key), true);
                         }
@@ -178,13 +178,13 @@ namespace ceConfigurationWizard.Model
 
                         if (meterTariffSchedule == null)
                         {
-                            var newBalanceMeter = new MeterTariffSchedule
+                            var newMeterTariffSchedule = new MeterTariffSchedule
                             {
                                 MeterId = meter.MeterId,
                                 TariffsScheduleId = grpSchedules[grpBalans],
                                 WriteStateId = refWriteState.WriteStateId
                             };
-                            context.MeterTariffSchedules.InsertOnSubmit(newBalanceMeter);
+                            context.MeterTariffSchedules.InsertOnSubmit(newMeterTariffSchedule);
                             context.SubmitChanges();
                             result = 1;
                         }

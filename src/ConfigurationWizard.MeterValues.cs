@@ -37,7 +37,7 @@ namespace ceConfigurationWizard.Model
                                       Dictionary<Int32, Int32> listTariffs, Dictionary<string, Int32> listValState, Int16 timeZone, DateTime dtS, DateTime dtE)
         {
             List<Value> listToInsert = null;
-			var itemValue = 0;
+			var existingCount = 0;
             // В дальнейшем можно выделить диапазон Минимум (первое значение, Максимум +1  день), т.к. дальше я фильтрую по ним
             // Это, если неоднозначно по архивам с получасовкой до какого-то дня и после
             // К примеру был один тип канала, а потом его сменили
@@ -76,7 +76,7 @@ namespace ceConfigurationWizard.Model
                                                                                       w.TimeZone == timeZone);
                     if (exists)
                     {
-                        itemValue++;
+                        existingCount++;
                         continue;
                     }
 
@@ -121,11 +121,11 @@ namespace ceConfigurationWizard.Model
             catch (Exception ex)
             {
                 WriteLogData(ref logData, String.Format(Resources.ErrorInsert, "Values", CreateMessageError(ex)) +
-                                          String.Format(Resources.ValuesInsertResultError, iCount, itemValue), true);
+                                          String.Format(Resources.ValuesInsertResultError, iCount, existingCount), true);
                 return false;
             }
             WriteLogData(ref logData,
-                         String.Format(Resources.ValuesInsertResultOk, iCount, itemValue, iCount), true);
+                         String.Format(Resources.ValuesInsertResultOk, iCount, existingCount, iCount), true);
             return true;
         }
         
@@ -145,13 +145,13 @@ namespace ceConfigurationWizard.Model
         /// <param name="dtS">Дата начала выборки</param>
         /// <param name="dtE">Дата окончания выборки</param>
         /// <returns>Вставлены или нет значения</returns>
-        private bool InsertProvilesInDb(ref string logData, UniCommand cmd, ceDataContext context, Meter meter,
+        private bool InsertProfilesInDb(ref string logData, UniCommand cmd, ceDataContext context, Meter meter,
                                         RefGetMethod refGetMethod, string condition, bool isRecalc,
                                         Dictionary<string, Int32> listPropId,
                                         Dictionary<string, Int32> listValState, Int16 timeZone, DateTime dtS, DateTime dtE)
         {
             List<ValueProfile> listToInsert = null;
-            int itemValue = 0;
+            int existingCount = 0;
             // В дальнейшем можно выделить диапазон Минимум (первое значение, Максимум +1  день), т.к. дальше я фильтрую по ним
             // Это, если неоднозначно по архивам с получасовкой до какого-то дня и после
             // К примеру был один тип канала, а потом его сменили
@@ -189,7 +189,7 @@ namespace ceConfigurationWizard.Model
                         w.TimeZone == timeZone);
                     if (exists)
                     {
-                        itemValue++;
+                        existingCount++;
                         continue;
                     }
 
@@ -235,11 +235,11 @@ namespace ceConfigurationWizard.Model
             catch (Exception ex)
             {
                 WriteLogData(ref logData, String.Format(Resources.ErrorInsert, "ValueProfiles", CreateMessageError(ex)) +
-                                          String.Format(Resources.ValuesProfilesInsertResultError, iCount, itemValue), true);
+                                          String.Format(Resources.ValuesProfilesInsertResultError, iCount, existingCount), true);
                 return false;
             }
             WriteLogData(ref logData,
-                         String.Format(Resources.ValuesProfilesInsertResultOk, iCount, itemValue, iCount), true);
+                         String.Format(Resources.ValuesProfilesInsertResultOk, iCount, existingCount, iCount), true);
             return true;
         }
 

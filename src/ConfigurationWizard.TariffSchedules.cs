@@ -27,7 +27,7 @@ namespace ceConfigurationWizard.Model
         {
             WriteLogData(ref logData, "Запрос тарифных расписаний максиумов...");
 
-            Dictionary<int, int> _tariffScheduleContainer = new Dictionary<int, int>();
+            Dictionary<int, int> tariffScheduleContainer = new Dictionary<int, int>();
             //таблица с сезонами и зонами поминутки
             DataTable dtSeasonZone = GetSeasonZone(ref logData, cmd);
             if(dtSeasonZone != null)
@@ -57,7 +57,7 @@ namespace ceConfigurationWizard.Model
                         }
                         else
                         {
-                            _tariffScheduleContainer.Add(idg, tariffsSchedule.TariffsScheduleId);
+                            tariffScheduleContainer.Add(idg, tariffsSchedule.TariffsScheduleId);
                             continue;
                         }
                     }
@@ -100,7 +100,7 @@ namespace ceConfigurationWizard.Model
                         }
 
                         // Получаем информацию об одном тарифном графике
-                        List<DataRow> listTariffScedule = dtSeasonZone.AsEnumerable().Where(w => Convert.ToInt32(w.Field<double>("IDG")) == idg && Convert.ToInt32(w.Field<double>("IDS")) == season.ids).ToList();
+                        List<DataRow> listTariffSchedule = dtSeasonZone.AsEnumerable().Where(w => Convert.ToInt32(w.Field<double>("IDG")) == idg && Convert.ToInt32(w.Field<double>("IDS")) == season.ids).ToList();
                         // Поиск или создание графика
                         string tariffsDaysGraphicName = "График " + idg + "_" + season.ids + "_" + 4;
                         TariffsDaysGraphic tariffsDaysGraphic;
@@ -125,23 +125,23 @@ namespace ceConfigurationWizard.Model
                             continue;
                         }
                         // Курсор таблицы TariffsTimeOfUses
-                        foreach(DataRow tariffSchedule in listTariffScedule)
+                        foreach(DataRow tariffSchedule in listTariffSchedule)
                         {
-                            int TariffId = listTariffs.SingleOrDefault(s => s.Key == tariffSchedule.Field<double>("IDTF")).Value;//С расчетом null возвращает 0
-                            TariffsTimeOfUse _tariffsTimeOfUse = new TariffsTimeOfUse()
+                            int tariffId = listTariffs.SingleOrDefault(s => s.Key == tariffSchedule.Field<double>("IDTF")).Value;//С расчетом null возвращает 0
+                            TariffsTimeOfUse tariffsTimeOfUse = new TariffsTimeOfUse()
                             {
                                 TariffsDaysGraphicId = tariffsDaysGraphic.TariffsDaysGraphicId,
-                                TariffId = TariffId,
+                                TariffId = tariffId,
                                 StartDT = tariffSchedule.Field<DateTime>("ZTIME")
                             };
                             try
                             {
-                                context.TariffsTimeOfUses.InsertOnSubmit(_tariffsTimeOfUse);
+                                context.TariffsTimeOfUses.InsertOnSubmit(tariffsTimeOfUse);
                                 context.SubmitChanges();
                             }
                             catch(Exception ex)
                             {
-                                context.TariffsTimeOfUses.DeleteOnSubmit(_tariffsTimeOfUse);
+                                context.TariffsTimeOfUses.DeleteOnSubmit(tariffsTimeOfUse);
                                 WriteLogData(ref logData, String.Format(Properties.Resources.ErrorInsert, "TariffsTimeOfUses", CreateMessageError(ex)) + ",");
                             }
                         }
@@ -153,7 +153,7 @@ namespace ceConfigurationWizard.Model
 
                         foreach(var tariffWeekDayGraphic in listTariffWeekDayGraphics)
                         {
-                            TariffsWeeksGraphic _tariffsWeeksGraphic = new TariffsWeeksGraphic()
+                            TariffsWeeksGraphic tariffsWeeksGraphic = new TariffsWeeksGraphic()
                             {
                                 Name = tariffWeekDayGraphic.Text,
                                 TariffsDaysGraphicId = tariffsDaysGraphic.TariffsDaysGraphicId,
@@ -163,7 +163,7 @@ namespace ceConfigurationWizard.Model
 
                             try
                             {
-                                context.TariffsWeeksGraphics.InsertOnSubmit(_tariffsWeeksGraphic);
+                                context.TariffsWeeksGraphics.InsertOnSubmit(tariffsWeeksGraphic);
                                 context.SubmitChanges();
                             }
                             catch(Exception ex)
@@ -184,10 +184,10 @@ namespace ceConfigurationWizard.Model
 
                     }
 
-                    _tariffScheduleContainer.Add(idg, tariffsSchedule.TariffsScheduleId);
+                    tariffScheduleContainer.Add(idg, tariffsSchedule.TariffsScheduleId);
                 }
 
-                return _tariffScheduleContainer;
+                return tariffScheduleContainer;
             }
             return null;
         }
@@ -280,7 +280,7 @@ namespace ceConfigurationWizard.Model
             }
         }
 
-        private DataTable GetChannelsFromDevice(ref string lgData, UniCommand cmd, int dcid, int objid, int devinc)
+        private DataTable GetChannelsFromDevice(ref string logData, UniCommand cmd, int dcid, int objid, int devinc)
         {
             try
             {
@@ -296,7 +296,7 @@ namespace ceConfigurationWizard.Model
             }
             catch(Exception e)
             {
-                WriteLogData(ref lgData, String.Format(Properties.Resources.ErrorSelect, Properties.Resources.QueryChannels, CreateMessageError(e)), true);
+                WriteLogData(ref logData, String.Format(Properties.Resources.ErrorSelect, Properties.Resources.QueryChannels, CreateMessageError(e)), true);
                 return null;
             }
         }

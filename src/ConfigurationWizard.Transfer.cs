@@ -98,14 +98,14 @@ namespace ceConfigurationWizard.Model
                 #endregion
 
                 #region получим состояния записи
-                var state_write = _dataContext.RefWriteStates.SingleOrDefault(w => w.Symbol == "WRSTATE_WAIT");
-                if (state_write == null)
+                var writeState = _dataContext.RefWriteStates.SingleOrDefault(w => w.Symbol == "WRSTATE_WAIT");
+                if (writeState == null)
                     return;
                 #endregion
                 #endregion
                 
-                var rootReplace = InsertGroupThreeInDb(dc);
-                if (rootReplace == null)
+                var groupThree = InsertGroupThreeInDb(dc);
+                if (groupThree == null)
                     return;
 
                 var commLibraries = GetCommChannelLibraries();
@@ -114,7 +114,7 @@ namespace ceConfigurationWizard.Model
                 if (flagHomeTree == -1)
                     return;
 
-                bool IsCustomerTree = flagHomeTree > 0;
+                bool isCustomerTree = flagHomeTree > 0;
 
                 var dictTariffSchedules = InsertTariffSchedules(ref log, dc, command, dictTariffs);
                 if (dictTariffSchedules == null)
@@ -148,7 +148,7 @@ namespace ceConfigurationWizard.Model
 
                     #region получим информацию об com-объекте
 
-                    var compObj = InsertComObjectInDb(ref log, dc, deviceRow["OB_NAME"].ToString(), shift, strategy.StrategyId);
+                    var comObject = InsertComObjectInDb(ref log, dc, deviceRow["OB_NAME"].ToString(), shift, strategy.StrategyId);
 
                     #endregion
                     int dcid = Convert.ToInt32(deviceRow["DCID"]);
@@ -171,8 +171,8 @@ namespace ceConfigurationWizard.Model
                         WriteLogData(ref log, String.Format(Resources.MeterWithSerialNumber, counterType, ser));
 
                         #region получим информацию о типе устройства
-                        var st = CheckDeviceType(ref log, dc, counterType);
-                        if (st == null)
+                        var meterType = CheckDeviceType(ref log, dc, counterType);
+                        if (meterType == null)
                             continue;
                         #endregion
                         #region сформируем условия 
@@ -188,10 +188,10 @@ namespace ceConfigurationWizard.Model
 
                         Customer customer = null;
                         var customerExist = false;
-                        if (IsCustomerTree)
+                        if (isCustomerTree)
                             customerExist = InsertCustomerInDb(ref log, ref customer, dc, command, conditional, settings.CheckReplace);
 
-                        if (IsCustomerTree && customer == null && !customerExist)
+                        if (isCustomerTree && customer == null && !customerExist)
                         {
                             continue;
                         }
@@ -200,7 +200,7 @@ namespace ceConfigurationWizard.Model
 
                         #region получение информации о счетчике
 
-                        var meter = InsertMeterInDb(ref log, dc, rows, ser, state, st, source, compObj, customer, rootReplace,
+                        var meter = InsertMeterInDb(ref log, dc, rows, ser, state, meterType, source, comObject, customer, groupThree,
                                                     false, devType == 0, deviceRow["DEV_COM_ADDRESS"].ToString(), deviceRow["DEV_PASS"].ToString(), settings.CheckReplace);
                         if (meter == null)
                         {
@@ -221,8 +221,8 @@ namespace ceConfigurationWizard.Model
                         WriteLogData(ref log, Resources.ValuesImportDataProfiles);
                         if (settings.CheckImportDataProfiles)
                         {
-                            var redist = rows.AsEnumerable().Select(s => s.Field<int>("RECALC")).FirstOrDefault();
-                            InsertProvilesInDb(ref log, command, dc, meter, getMethod, conditional, redist == 1, dictPropertyProfiles, dictIdValState, shift, settings.DateStart, settings.DateEnd);
+                            var recalc = rows.AsEnumerable().Select(s => s.Field<int>("RECALC")).FirstOrDefault();
+                            InsertProfilesInDb(ref log, command, dc, meter, getMethod, conditional, recalc == 1, dictPropertyProfiles, dictIdValState, shift, settings.DateStart, settings.DateEnd);
                         }
                         else WriteLogData(ref log, Resources.TurnOff, true);
                         #endregion
@@ -237,15 +237,15 @@ namespace ceConfigurationWizard.Model
                         {
                             WriteLogData(ref log, String.Format(Resources.WorkingConcentrator, typeDevice, deviceRow["DEVICE_SERNUM"].ToString()), true);
 
-                            var st_con = CheckDeviceType(ref log, dc, typeDevice);
-                            if (st_con == null)
+                            var concentratorType = CheckDeviceType(ref log, dc, typeDevice);
+                            if (concentratorType == null)
                             {
                                 continue;
                             }
 
                             concentrator = InsertConcentratorInDb(ref log, dc, string.Concat(dcid.ToString(), objid.ToString(), devinc.ToString()), deviceRow["DEVICE_SERNUM"].ToString(),
                                                                         deviceRow["DEV_COM_ADDRESS"].ToString(), deviceRow["DEV_LOGIN"].ToString(), deviceRow["DEV_PASS"].ToString(), 
-                                                                        compObj, state, st_con, settings.CheckReplace);
+                                                                        comObject, state, concentratorType, settings.CheckReplace);
                             if (concentrator == null)
                             {
                                 continue;
@@ -256,7 +256,7 @@ namespace ceConfigurationWizard.Model
                         else
                         {
                             concentrator = InsertConcentratorInDb(ref log, dc, string.Concat(dcid.ToString(), objid.ToString(), devinc.ToString()),
-                                                                        string.Empty, string.Empty, string.Empty, string.Empty, compObj, state, null, settings.CheckReplace);
+                                                                        string.Empty, string.Empty, string.Empty, string.Empty, comObject, state, null, settings.CheckReplace);
 
                             if (concentrator == null)
                             {
@@ -272,7 +272,7 @@ namespace ceConfigurationWizard.Model
                         #endregion
 
                         #region добавим файлы в таблицу расписаний со связью с учетной зоной
-                        InsertMeterTariffSchedules(ref log, dc, meter, dtGrpMeter, dictTariffSchedules, state_write);
+                        InsertMeterTariffSchedules(ref log, dc, meter, dtGrpMeter, dictTariffSchedules, writeState);
                         #endregion
                     }
                     #endregion

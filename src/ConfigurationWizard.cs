@@ -345,7 +345,7 @@ namespace ceConfigurationWizard.Model
 				}
 				return;
 			}
-			var @params = new SSettings
+			var settings = new SSettings
 			{
 				CheckReplace = PropIsReplace,
 				CheckImportDataEnd = PropIsImportDataEnd,
@@ -366,7 +366,7 @@ namespace ceConfigurationWizard.Model
 			_thread = new BackgroundWorker {WorkerReportsProgress = true, WorkerSupportsCancellation = true};
 			_thread.DoWork += TaskWork;
 			_thread.RunWorkerCompleted += ThreadOnRunWorkerCompleted;
-			_thread.RunWorkerAsync(@params);
+			_thread.RunWorkerAsync(settings);
 		}
 
 		private void StopTransferConfiguration()
