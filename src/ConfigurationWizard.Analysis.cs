@@ -48,8 +48,6 @@ namespace ceConfigurationWizard.Model
                 var step = 0;
                 var num = 0;
 
-                uniCommand.CommandText = "select v.step, v.num from d_version v order by v.step, v.num ";
-                
                 try
                 {
                     uniCommand.CommandText = "select v.step, v.num from d_version v order by v.step, v.num ";
@@ -420,7 +418,7 @@ namespace ceConfigurationWizard.Model
             
             try
             {
-                var comObjInDb = context.ComObjects.FirstOrDefault(s => s.Name == objectName && s.TimeZone == timeZone && s.MaxTimeDifference == (float)30);
+                var comObjInDb = context.ComObjects.FirstOrDefault(s => s.Name == objectName && s.TimeZone == timeZone && s.MaxTimeDifference == 30);
 
                 if (comObjInDb == null)
                 {

@@ -117,9 +117,7 @@ namespace ceConfigurationWizard.Model
 
             try
             {
-                Connections chan = null;
-
-                chan = context.Connections.FirstOrDefault(s => s.Name == chanName);
+                var chan = context.Connections.FirstOrDefault(s => s.Name == chanName);
 
                 if (chan == null)
                 {

@@ -50,7 +50,7 @@ namespace ceConfigurationWizard.Model
                         {
                             tariffsSchedule = new TariffsSchedule()
                             {
-                                Name = "Расписание " + idg
+                                Name = tariffsScheduleName
                             };
                             context.TariffsSchedules.InsertOnSubmit(tariffsSchedule);
                             context.SubmitChanges();

@@ -245,12 +245,11 @@ namespace ceConfigurationWizard.Model
 							).ToList();
 					foreach (DataRow row in rows)
 					{
-						var rowD = (DataRow) row;
-						if (!string.IsNullOrEmpty(rowD["CH_SERNUM"].ToString()))
+						if (!string.IsNullOrEmpty(row["CH_SERNUM"].ToString()))
 						{
-							list.Add(new SChannels(Convert.ToInt32(rowD["DCID"]), Convert.ToInt32(rowD["OBJID"]),
-								Convert.ToInt32(rowD["DEVID"]), Convert.ToInt32(rowD["JOINID"]), Convert.ToInt32(rowD["CHANID"]),
-								rowD["CH_SERNUM"].ToString()));
+							list.Add(new SChannels(Convert.ToInt32(row["DCID"]), Convert.ToInt32(row["OBJID"]),
+								Convert.ToInt32(row["DEVID"]), Convert.ToInt32(row["JOINID"]), Convert.ToInt32(row["CHANID"]),
+								row["CH_SERNUM"].ToString()));
 						}
 					}
 				}
@@ -271,10 +270,9 @@ namespace ceConfigurationWizard.Model
 						select n;
 					foreach (DataRow row in inDifferMeterType)
 					{
-						var rowD = (DataRow) row;
-						list.Add(new SChannels(Convert.ToInt32(rowD["DCID"]), Convert.ToInt32(rowD["OBJID"]),
-							Convert.ToInt32(rowD["DEVID"]), Convert.ToInt32(rowD["JOINID"]), Convert.ToInt32(rowD["CHANID"]),
-							rowD["CH_SERNUM"].ToString()));
+						list.Add(new SChannels(Convert.ToInt32(row["DCID"]), Convert.ToInt32(row["OBJID"]),
+							Convert.ToInt32(row["DEVID"]), Convert.ToInt32(row["JOINID"]), Convert.ToInt32(row["CHANID"]),
+							row["CH_SERNUM"].ToString()));
 					}
 				}
 
@@ -430,11 +428,9 @@ namespace ceConfigurationWizard.Model
 
 		private Dictionary<string, int> GetListValState(ceDataContext context)
 		{
-			Table<RefValueState> stats;
 			try
 			{
-				stats = context.RefValueStates;
-				return stats.ToDictionary(k => k.Symbol, k => k.StateId);
+				return context.RefValueStates.ToDictionary(k => k.Symbol, k => k.StateId);
 			}
 			catch (Exception e)
 			{
@@ -445,11 +441,9 @@ namespace ceConfigurationWizard.Model
 
 		private Dictionary<int, int> GetListTariffs(ceDataContext context)
 		{
-			Table<RefTariff> tarifs;
 			try
 			{
-				tarifs = context.RefTariffs;
-				return tarifs.ToDictionary(k => Convert.ToInt32(k.Symbol.Substring(1)), k => k.TariffId);
+				return context.RefTariffs.ToDictionary(k => Convert.ToInt32(k.Symbol.Substring(1)), k => k.TariffId);
 			}
 			catch (Exception e)
 			{
