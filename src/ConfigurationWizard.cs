@@ -10,7 +10,6 @@ using ceBasicTypes;
 using ceConfigurationWizard.Model.Properties;
 using ceData.Context;
 using ceData.Engine;
-using Devart.Data.Linq;
 using Devart.Data.Universal;
 
 namespace ceConfigurationWizard.Model
